@@ -78,7 +78,7 @@ public class Conveyor : MonoBehaviour {
             cargoClone.transform.parent = this.gameObject.transform.parent;
             cargoClone.transform.localPosition = new Vector3((i * 2), 3.25f, 0);
             cargoClone.transform.parent = null;
-            cargoClone.AddComponent<Cargo>();
+            cargoClone.AddComponent<FarmBox>();
             cargoObjects[i] = cargoClone;
         }
 		

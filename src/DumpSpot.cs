@@ -16,7 +16,7 @@ public class DumpSpot : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		// Each object named "Cargo" is deactivated as it arrives and counted.
 		if(other.gameObject.name == "Cargo"){
-			Cargo cargo = other.gameObject.GetComponent<Cargo>();	
+			FarmBox cargo = other.gameObject.GetComponent<FarmBox>();	
 			cargo.Deactive();
 			counter++;
 			// The check is an exact match, so the level end is scheduled only once, by the third

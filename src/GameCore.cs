@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameCore {
+
+	public static void LoadLevel(int levelId){
+		GameSettings.SELECTED_LEVEL_ID = levelId;
+		Application.LoadLevel(3);
+	}
+}

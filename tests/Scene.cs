@@ -1,0 +1,27 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts a new run of the game: no objects, no saved preferences, default settings.
+public abstract class Scene
+{
+	protected Scene()
+	{
+		PlayerLoop.Clear();
+		PlayerPrefs.DeleteAll();
+		GameSettings.TIME_TRIAL = false;
+		GameSettings.MEDICAL_CAR = false;
+		GameSettings.SELECTED_LEVEL_ID = -1;
+		GameSettings.GAME_NAME = "4x4";
+		AdColony.Configure("", "");
+	}
+
+	protected static string[] Drawn() { return PlayerLoop.screen.Select(d => d.what).ToArray(); }
+
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
+	}
+}
