@@ -75,7 +75,7 @@ public class Compass : MonoBehaviour
         Transform[] array = new Transform[l];
         for (int i = 0; i < l;i++)
         {
-            array[i] = activeWaypoint[l - 1 - i];
+            array[i] = activeWaypoint[i];
             array[i].transform.position = new Vector3(array[i].transform.position.x, Terrain.activeTerrain.SampleHeight(array[i].transform.position), array[i].transform.position.z);
         }
         activeWaypoint = array;
@@ -89,6 +89,7 @@ public class Compass : MonoBehaviour
         HideCheckpoints();
 		// Starts with the id at 0, so this first call moves to waypoint 1 and plays no sound.
 		SetNextWeyPoint();
+		AddDustStorm();
 
         if (GameSettings.MEDICAL_CAR == true)
         {
