@@ -6,9 +6,16 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		private bool kinematic;
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
-		public bool isKinematic;
+
+		// A kinematic body is held still.
+		public bool isKinematic
+		{
+			get { return kinematic; }
+			set { kinematic = value; if (value) velocity = angularVelocity = Vector3.zero; }
+		}
 		public bool useGravity = true;
 		public float mass = 1;
 
