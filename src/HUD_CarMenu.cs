@@ -261,8 +261,9 @@ public class HUD_CarMenu : HUD_CarMenu_Setting {
 	}
 
 	private IEnumerator OnVideoFinished(){
-		// After half a second this only records an analytics event.
+		// Half a second after the video, the car is unlocked and the event recorded.
 		yield return new WaitForSeconds(0.5f);
+		unlockCar();
 		GA.API.Design.NewEvent("Unlock car complete "+activePage);
 	}
 

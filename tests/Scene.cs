@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,9 +18,19 @@ public abstract class Scene
 		GameSettings.SELECTED_LEVEL_ID = -1;
 		GameSettings.GAME_NAME = "4x4";
 		AdColony.Configure("", "");
+		AdColony.OnVideoFinished = null;
 	}
 
 	protected static string[] Drawn() { return PlayerLoop.screen.Select(d => d.what).ToArray(); }
+
+	protected static string Log(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
 
 	protected static void Near(Vector3 expected, Vector3 actual)
 	{

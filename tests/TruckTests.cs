@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -211,10 +210,7 @@ public class TruckTests : Scene
 		Detector detector = new GameObject("Detector").AddComponent<Detector>();
 		PlayerLoop.Frame();
 		Assert.True(detector.GetComponent<BoxCollider>().isTrigger);
-		StringWriter log = new StringWriter();
-		System.Console.SetOut(log);
-		detector.gameObject.SendMessage("OnTriggerEnter", Body("Tractor"));
-		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Equal("collision Tractor", log.ToString().Trim());
+		Collider tractor = Body("Tractor");
+		Assert.Equal("collision Tractor", Log(() => detector.gameObject.SendMessage("OnTriggerEnter", tractor)).Trim());
 	}
 }
