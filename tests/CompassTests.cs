@@ -138,10 +138,7 @@ public class CompassTests : Scene
 
 		compass.SetNextWeyPoint();
 		Near(new Vector3(200, 0, 40), Object.FindObjectOfType<Waypoint>().transform.position);
-		PlayerLoop.Frame(2950);
-		Assert.DoesNotContain("Level failed", Drawn());
-		PlayerLoop.Frame(100);
-		Assert.Contains("Level failed", Drawn());
+		EndsAfter(2950, 100, "Level failed");
 	}
 
 	[Fact]

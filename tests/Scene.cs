@@ -23,6 +23,15 @@ public abstract class Scene
 
 	protected static string[] Drawn() { return PlayerLoop.screen.Select(d => d.what).ToArray(); }
 
+	// No result shows for the first frames, then it shows within the next ones.
+	protected static void EndsAfter(int before, int within, string result)
+	{
+		PlayerLoop.Frame(before);
+		Assert.DoesNotContain(result, Drawn());
+		PlayerLoop.Frame(within);
+		Assert.Contains(result, Drawn());
+	}
+
 	protected static string Log(Action action)
 	{
 		TextWriter console = Console.Out;

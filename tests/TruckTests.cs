@@ -128,10 +128,7 @@ public class TruckTests : Scene
 		PlayerLoop.Frame();
 		foreach (Collider c in new[] { cargo[0], Body("Rock"), cargo[1], cargo[2] }) dump.gameObject.SendMessage("OnTriggerEnter", c);
 		cargo[0].gameObject.SendMessage("OnCollisionEnter", new Collision(new GameObject("Rock")));
-		PlayerLoop.Frame(74);
-		Assert.DoesNotContain("Level complete", Drawn());
-		PlayerLoop.Frame(2);
-		Assert.Contains("Level complete", Drawn());
+		EndsAfter(74, 2, "Level complete");
 	}
 
 	[Fact]
@@ -159,10 +156,7 @@ public class TruckTests : Scene
 
 		cargo.gameObject.SendMessage("OnCollisionEnter", new Collision(new GameObject("Rock")));
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
-		PlayerLoop.Frame(49);
-		Assert.DoesNotContain("Level failed", Drawn());
-		PlayerLoop.Frame(2);
-		Assert.Contains("Level failed", Drawn());
+		EndsAfter(49, 2, "Level failed");
 	}
 
 	[Fact]
@@ -190,10 +184,7 @@ public class TruckTests : Scene
 		cart.gameObject.SendMessage("OnTriggerEnter", Body("CarMask"));
 		Assert.Null(cart.GetComponent<BoxCollider>());
 		Assert.All(barrels, b => Assert.False(b.isTrigger || b.rigidbody.isKinematic || !b.rigidbody.useGravity));
-		PlayerLoop.Frame(49);
-		Assert.DoesNotContain("Level failed", Drawn());
-		PlayerLoop.Frame(2);
-		Assert.Contains("Level failed", Drawn());
+		EndsAfter(49, 2, "Level failed");
 	}
 
 	[Fact]
