@@ -337,7 +337,7 @@ public class Compass : MonoBehaviour
         
 
 		// Fixed size: the even-indexed waypoints of maps 2 to 22 must total at most 85, or the
-		// write below overflows; unused slots stay null.
+		// write below overflows; unused slots are cut off once all are read.
 		allFreeWaypoint = new Transform[85];
 
 		// Cargar todos los waypoints.
@@ -380,6 +380,7 @@ public class Compass : MonoBehaviour
 
 
 
+        System.Array.Resize(ref allFreeWaypoint, id);
         activeWaypoint = allFreeWaypoint;
 
 

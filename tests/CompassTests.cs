@@ -119,12 +119,14 @@ public class CompassTests : Scene
 		Assert.Equal("Finish(Clone)", Object.FindObjectOfType<Waypoint>().name);
 	}
 
-	[Fact]
-	public void TimeTrialRunsTheEvenWaypointsOfMapsTwoToTwentyTwoAgainstTheClock()
+	// Twenty maps of seven waypoints and a last of nine fill the 85 slots; a last of seven leaves one empty.
+	[Theory]
+	[InlineData(9)]
+	[InlineData(7)]
+	public void TimeTrialRunsTheEvenWaypointsOfMapsTwoToTwentyTwoAgainstTheClock(int lastMap)
 	{
 		GameSettings.TIME_TRIAL = true;
-		// Twenty maps of seven waypoints and one of nine: 85 even-indexed ones.
-		Vector3[][] maps = Enumerable.Range(0, 23).Select(m => Enumerable.Range(0, m == 22 ? 9 : 7).Select(i => new Vector3(m * 100, 0, i * 10)).ToArray()).ToArray();
+		Vector3[][] maps = Enumerable.Range(0, 23).Select(m => Enumerable.Range(0, m == 22 ? lastMap : 7).Select(i => new Vector3(m * 100, 0, i * 10)).ToArray()).ToArray();
 		Compass compass = Course.Build(maps);
 		compass.super_checkpoint_prefab = Template("Super");
 		PlayerLoop.Frame();
