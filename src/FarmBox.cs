@@ -67,24 +67,25 @@ public class FarmBox : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Going kinematic freezes the body where it is. Its motion is saved so Resume can hand it
-	/// back.
+	/// Going kinematic freezes the body where it is and collisions are ignored. Its motion is saved
+	/// so Resume can hand it back.
 	/// </summary>
 	public void Pause(){
+		Deactive();
 		savedVelocity = rigidbody.velocity;
 		savedAngularVelocity = rigidbody.angularVelocity;
 		rigidbody.isKinematic = true;
 	}
 	
 	/// <summary>
-	/// Resume reactivates collisions before physics restarts. The impulse changes velocity by the
-	/// saved value divided by the body's mass.
+	/// Resume reactivates collisions before physics restarts, and gives the body back its saved
+	/// motion whatever its mass.
 	/// </summary>
 	public void Resume(){
 		Active();
 		rigidbody.isKinematic = false;
-		rigidbody.AddForce (savedVelocity,ForceMode.Impulse);
-		rigidbody.AddTorque (savedAngularVelocity,ForceMode.Impulse);
+		rigidbody.AddForce (savedVelocity,ForceMode.VelocityChange);
+		rigidbody.AddTorque (savedAngularVelocity,ForceMode.VelocityChange);
 	}
 	
 	public void Active(){

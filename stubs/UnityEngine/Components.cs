@@ -2,7 +2,7 @@
 // simulated and nothing is rendered or heard: the host delivers collisions and triggers.
 namespace UnityEngine
 {
-	public enum ForceMode { Impulse }
+	public enum ForceMode { VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -17,10 +17,9 @@ namespace UnityEngine
 			set { kinematic = value; if (value) velocity = angularVelocity = Vector3.zero; }
 		}
 		public bool useGravity = true;
-		public float mass = 1;
 
-		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force * (1 / mass); }
-		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity = angularVelocity + torque * (1 / mass); }
+		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force; }
+		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity = angularVelocity + torque; }
 	}
 
 	public class Collider : Component
