@@ -72,13 +72,10 @@ public class Compass : MonoBehaviour
 
         // Para todos los waypoints, añadirle el Y de la posición real del terreno.
         int l = activeWaypoint.Length;
-        Transform[] array = new Transform[l];
         for (int i = 0; i < l;i++)
         {
-            array[i] = activeWaypoint[i];
-            array[i].transform.position = new Vector3(array[i].transform.position.x, Terrain.activeTerrain.SampleHeight(array[i].transform.position), array[i].transform.position.z);
+            activeWaypoint[i].transform.position = new Vector3(activeWaypoint[i].transform.position.x, Terrain.activeTerrain.SampleHeight(activeWaypoint[i].transform.position), activeWaypoint[i].transform.position.z);
         }
-        activeWaypoint = array;
 
         // Needs at least two waypoints: the car is placed on the first and faced toward the
         // second.
@@ -324,9 +321,9 @@ public class Compass : MonoBehaviour
 		// The integer Random.Range excludes its upper bound, so the last waypoint (the finish) is
 		// never picked.
 		int len = activeWaypoint.Length - 1;
-		int idx = Mathf.FloorToInt(Random.Range(0, len));
+		int idx = Random.Range(0, len);
 		
-		GameObject dust_storm = Instantiate(dust_storm_prefab, activeWaypoint[idx].gameObject.transform.position, activeWaypoint[idx].gameObject.transform.rotation) as GameObject;
+		Instantiate(dust_storm_prefab, activeWaypoint[idx].gameObject.transform.position, activeWaypoint[idx].gameObject.transform.rotation);
 	}
 
 

@@ -57,7 +57,6 @@ public class HUD_CarMenu : HUD_CarMenu_Setting {
 
 		diamondsCount = PlayerPrefs.GetInt("diamonds", 0) ;
 
-		int i = 0;
 		BlockTexture(car2,carsUnlock[3],2);
 		BlockTexture(car3,carsUnlock[4],3);
 		BlockTexture(car4,carsUnlock[5],4);

@@ -63,12 +63,6 @@ public class HUD_CarMenu_Setting : HUD_Label {
 	
 	protected void CalculateRects(){
 		
-		float paragraphButtonWidth = 100;
-		float paragraphButtonMargin = 200;
-		
-
-
-		
 		horizontalMargin = Settings.scaleY(35);
 		verticalMargin = Settings.scaleY(35);
 

@@ -50,11 +50,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
 
-	public static class Mathf
-	{
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-	}
-
 	public static class Random
 	{
 		private static System.Random random = new System.Random();
