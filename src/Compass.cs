@@ -109,11 +109,11 @@ public class Compass : MonoBehaviour
 		for (int i = 1; i < activeWaypoint.Length; i++) 
 		{
 
-            Renderer v = activeWaypoint[i].gameObject.GetComponent<Renderer>();
+            Renderer renderer = activeWaypoint[i].gameObject.GetComponent<Renderer>();
 
-            if (v)
+            if (renderer)
             {
-                v.enabled = false;
+                renderer.enabled = false;
             }			
 		}
 	}

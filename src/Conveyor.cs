@@ -140,9 +140,9 @@ public class Conveyor : MonoBehaviour {
 
         // Speed is multiplied by deltaTime, so 200 gives a velocity of about 4 at a 0.02 step.
         float tha_speed = speed * Time.deltaTime;
-		Rigidbody cargoCollision = collision.gameObject.rigidbody;
+		Rigidbody cargoBody = collision.gameObject.rigidbody;
 		// Matched by name only, so any object called "Cargo" touching the belt is pushed.
-		cargoCollision.velocity = tha_speed * this.gameObject.transform.forward;
+		cargoBody.velocity = tha_speed * this.gameObject.transform.forward;
     }
 
 	private void RunCargo()
@@ -153,9 +153,9 @@ public class Conveyor : MonoBehaviour {
             cargoClone = cargoObjects[i];
 
 			float tha_speed = speed * Time.deltaTime;
-			Rigidbody cargoCollision = cargoClone.rigidbody;
+			Rigidbody cargoBody = cargoClone.rigidbody;
 			
-			cargoCollision.velocity = tha_speed * this.gameObject.transform.forward;
+			cargoBody.velocity = tha_speed * this.gameObject.transform.forward;
 		}
 	}
 	

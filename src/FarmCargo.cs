@@ -30,17 +30,17 @@ public class FarmCargo : MonoBehaviour {
 			Destroy(GetComponent<BoxCollider>());
 			// Any empty barrel slot is skipped. A filled slot must have a Rigidbody.
 			for(int i=0;i<6;i++){
-				GameObject gameObject = cargo[i];
-				if(gameObject){
+				GameObject barrel = cargo[i];
+				if(barrel){
 					// The barrels become ordinary physics bodies, so they fall and collide instead
 					// of passing through.
-					gameObject.GetComponent<Rigidbody>().useGravity=true;
-					gameObject.GetComponent<Rigidbody>().isKinematic=false;
-					if(gameObject.GetComponent<BoxCollider>()){
-						gameObject.GetComponent<BoxCollider>().isTrigger=false;
+					barrel.GetComponent<Rigidbody>().useGravity=true;
+					barrel.GetComponent<Rigidbody>().isKinematic=false;
+					if(barrel.GetComponent<BoxCollider>()){
+						barrel.GetComponent<BoxCollider>().isTrigger=false;
 					}
-					if(gameObject.GetComponent<CapsuleCollider>()){
-						gameObject.GetComponent<CapsuleCollider>().isTrigger=false;
+					if(barrel.GetComponent<CapsuleCollider>()){
+						barrel.GetComponent<CapsuleCollider>().isTrigger=false;
 					}
 
 				}
